@@ -1,0 +1,170 @@
+using System;
+using System.Linq.Expressions;
+using System.Threading.Tasks;
+using Net.PelriNex.BarcodeSoftware.Interface;
+using Net.PelriNex.BarcodeSoftware.Models.Invoices;
+using Net.PelriNex.BarcodeSoftware.Models.Companies;
+using Net.PelriNex.BarcodeSoftware.Models.Customers;
+using Net.PelriNex.BarcodeSoftware.Models.Inventories;
+using Net.PelriNex.BarcodeSoftware.Models.Quotes;
+using Net.PelriNex.BarcodeSoftware.Models.Estimates;
+using Net.PelriNex.BarcodeSoftware.Value;
+using Net.PelriNex.BarcodeSoftware.Manager;
+using Net.PelriNex.OpenXML.WinUI;
+using Windows.ApplicationModel;
+using Windows.Storage;
+using Windows.Storage.Streams;
+using Windows.Data.Xml.Dom;
+
+namespace Net.PelriNex.BarcodeSoftware.Actions {
+    /// <summary>
+    /// Base for actions that read one of the six data files. Files and parsed documents live in
+    /// static fields, so every instance in the process shares one copy of each and later loads
+    /// reuse it.
+    /// </summary>
+    public abstract class BaseOpenXMLActionAsync : BaseActionAsync {
+
+        protected XmlDocument xmlDoc;
+        /// <summary>
+        /// Named installFolder, but this is the local app data folder, not the package install
+        /// folder.
+        /// </summary>
+        public static StorageFolder installFolder = ApplicationData.Current.LocalFolder;
+        /// <summary>
+        /// Resolved from the first non-null folder name and then kept, so a later call that passes
+        /// a different folder name still searches this first folder.
+        /// </summary>
+        public static StorageFolder assetFolder;
+        public static StorageFile invoicesFile;
+        public static StorageFile companiesFile;
+        public static StorageFile customersFile;
+        public static StorageFile inventoryFile;
+        public static StorageFile quoteFile;
+        public static StorageFile estimateFile;
+        public static XmlDocument invoicesXmlDoc;
+        public static XmlDocument companiesXmlDoc;
+        public static XmlDocument customersXmlDoc;
+        public static XmlDocument inventoryXmlDoc;
+        public static XmlDocument quoteXmlDoc;
+        public static XmlDocument estimateXmlDoc;
+
+        /// <summary>
+        /// Set by GetPackagedFile and read by LoadXml: 1 invoices, 2 companies, 3 customers, 4
+        /// inventories, 5 quotes, 6 estimates, 0 for any other file.
+        /// </summary>
+        private int fileIndicator;
+
+        public BaseOpenXMLActionAsync() : base() { }
+
+        /// <summary>
+        /// Runs after xmlDoc is set and returns the result of Load.
+        /// </summary>
+        abstract protected ValueObject doSetup();
+
+        /// <summary>
+        /// The file lookup must run before LoadXml, because the lookup is what sets fileIndicator.
+        /// </summary>
+        public async Task<ValueObject> Load(string subfolder, string filename) {
+            return await LoadXml(await GetPackagedFile(subfolder, filename));
+        }
+
+        /// <summary>
+        /// The file argument is parsed only when its cached document is still null. Once a document
+        /// is cached, changes on disk are not picked up here.
+        /// </summary>
+        async private Task<ValueObject> LoadXml(StorageFile file) {
+            XmlLoadSettings xlSettings = new XmlLoadSettings { ValidateOnParse = false };
+            // With indicator 0, meaning an unknown file or a null folder, nothing is parsed and
+            // xmlDoc keeps its previous value before doSetup runs.
+            if (this.fileIndicator == 1) {
+                if (BaseOpenXMLActionAsync.invoicesXmlDoc == null) {
+                    BaseOpenXMLActionAsync.invoicesXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
+                }
+                this.xmlDoc = BaseOpenXMLActionAsync.invoicesXmlDoc;
+            } else if (this.fileIndicator == 2) {
+                if (BaseOpenXMLActionAsync.companiesXmlDoc == null) {
+                    BaseOpenXMLActionAsync.companiesXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
+                }
+                this.xmlDoc = BaseOpenXMLActionAsync.companiesXmlDoc;
+            } else if (this.fileIndicator == 3) {
+                if (BaseOpenXMLActionAsync.customersXmlDoc == null) {
+                    BaseOpenXMLActionAsync.customersXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
+                }
+                this.xmlDoc = BaseOpenXMLActionAsync.customersXmlDoc;
+            } else if (this.fileIndicator == 4) {
+                if (BaseOpenXMLActionAsync.inventoryXmlDoc == null) {
+                    BaseOpenXMLActionAsync.inventoryXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
+                }
+                this.xmlDoc = BaseOpenXMLActionAsync.inventoryXmlDoc;
+            } else if (this.fileIndicator == 5) {
+                if (BaseOpenXMLActionAsync.quoteXmlDoc == null) {
+                    BaseOpenXMLActionAsync.quoteXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
+                }
+                this.xmlDoc = BaseOpenXMLActionAsync.quoteXmlDoc;
+            } else if (this.fileIndicator == 6) {
+                if (BaseOpenXMLActionAsync.estimateXmlDoc == null) {
+                    BaseOpenXMLActionAsync.estimateXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
+                }
+                this.xmlDoc = BaseOpenXMLActionAsync.estimateXmlDoc;
+            }
+            return this.doSetup();
+        }
+
+        /// <summary>
+        /// A null folder name reads straight from the local folder and leaves fileIndicator
+        /// unchanged.
+        /// </summary>
+        async protected Task<StorageFile> GetPackagedFile(string folderName, string fileName) {
+            if(folderName != null) { 
+                if(assetFolder == null) {
+                    // folderName is actually subfolderName in this case
+                    assetFolder = await installFolder.GetFolderAsync(folderName);
+                }
+                // Names are matched exactly, case included, so "Invoices.xml" falls through to the
+                // uncached branch.
+                if(fileName == "invoices.xml") {
+                    this.fileIndicator = 1;
+                    if(invoicesFile == null) {
+                        invoicesFile = await assetFolder.GetFileAsync(fileName);
+                    }
+                    return invoicesFile;
+                } else if(fileName == "companies.xml") {
+                    this.fileIndicator = 2;
+                    if(companiesFile == null) {
+                        companiesFile = await assetFolder.GetFileAsync(fileName);
+                    }
+                    return companiesFile;
+                } else if(fileName == "customers.xml") {
+                    this.fileIndicator = 3;
+                    if(customersFile == null) {
+                        customersFile = await assetFolder.GetFileAsync(fileName);
+                    }
+                    return customersFile;
+                } else if(fileName == "inventories.xml") {
+                    this.fileIndicator = 4;
+                    if(inventoryFile == null) {
+                        inventoryFile = await assetFolder.GetFileAsync(fileName);
+                    }
+                    return inventoryFile;
+                } else if(fileName == "quotes.xml") {
+                    this.fileIndicator = 5;
+                    if(quoteFile == null) {
+                        quoteFile = await assetFolder.GetFileAsync(fileName);
+                    }
+                    return quoteFile;
+                } else if(fileName == "estimates.xml") {
+                    this.fileIndicator = 6;
+                    if(estimateFile == null) {
+                        estimateFile = await assetFolder.GetFileAsync(fileName);
+                    }
+                    return estimateFile;
+                } else {
+                    // Other names are fetched on every call without caching, and fileIndicator
+                    // keeps its earlier value.
+                    return await assetFolder.GetFileAsync(fileName);
+                }
+            } else
+                return await installFolder.GetFileAsync(fileName);
+        }
+    }
+}
