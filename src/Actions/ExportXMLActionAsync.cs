@@ -2,7 +2,6 @@ using Microsoft.UI;
 using Net.PelriNex.BarcodeSoftware.Actions;
 using Net.PelriNex.BarcodeSoftware.Util;
 using Net.PelriNex.BarcodeSoftware.Value;
-using Net.PelriNex.Util;
 using System;
 using System.Threading.Tasks;
 using Windows.ApplicationModel;

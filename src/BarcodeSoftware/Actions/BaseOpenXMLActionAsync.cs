@@ -1,16 +1,7 @@
 using System;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
-using Net.PelriNex.BarcodeSoftware.Interface;
-using Net.PelriNex.BarcodeSoftware.Models.Invoices;
-using Net.PelriNex.BarcodeSoftware.Models.Companies;
-using Net.PelriNex.BarcodeSoftware.Models.Customers;
-using Net.PelriNex.BarcodeSoftware.Models.Inventories;
-using Net.PelriNex.BarcodeSoftware.Models.Quotes;
-using Net.PelriNex.BarcodeSoftware.Models.Estimates;
 using Net.PelriNex.BarcodeSoftware.Value;
-using Net.PelriNex.BarcodeSoftware.Manager;
-using Net.PelriNex.OpenXML.WinUI;
 using Windows.ApplicationModel;
 using Windows.Storage;
 using Windows.Storage.Streams;

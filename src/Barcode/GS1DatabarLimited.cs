@@ -1,0 +1,17 @@
+namespace Net.PelriNex.Barcode
+{
+    // PLACEHOLDER: to be replaced by the real encoder.
+    public class GS1DatabarLimited
+    {
+
+        public string encode(string data)
+        {
+            return "";
+        }
+
+        public string getHumanText()
+        {
+            return "";
+        }
+    }
+}
