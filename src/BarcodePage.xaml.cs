@@ -318,29 +318,29 @@ namespace Net.PelriNex {
                 // This is the inverse of the size mapping: index 0 is size 6, so index 18 is size
                 // 24.
                 double Size = FontSizeCombo.SelectedIndex + 6;
-                // The first character is dropped, so "CCode128_S3" gives "/FullFonts/Connect" +
-                // "Code128_S3" + ".ttf#CCode128_S3". The file name is built from the list entry,
-                // while the face name after '#' is the entry itself.
-                fontFamily = "/FullFonts/Connect" + ff.Substring(1) + ".ttf#" + ff;
+                // The leading "CCode" is replaced by "PelriNex", so "CCode128_S3" gives
+                // "/FullFonts/PelriNex" + "128_S3" + ".ttf#CCode128_S3". The file name is built
+                // from the list entry, while the face name after '#' is the entry itself.
+                fontFamily = "/FullFonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
                 SetupBarcodeDisplay(fontFamily, (float)Size);
             } else if (XSingleton.Instance.Edition == "Trial") {
                 double Size = FontSizeCombo.SelectedIndex + 6;
-                // Trial paths take the same shape with "_Trial" added to both the file and the
-                // face. For example, "CCode39_S3" gives
+                // Trial paths take the same shape; the Trial list entries already end in "_Trial".
+                // For example, "CCode39_S3_Trial" gives
                 // "/TrialFonts/PelriNex39_S3_Trial.ttf#CCode39_S3_Trial".
-                fontFamily = "/TrialFonts/Connect" + ff.Substring(1) + "_Trial.ttf#" + ff + "_Trial";
+                fontFamily = "/TrialFonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
                 SetupBarcodeDisplay(fontFamily, (float)Size);
             } else {
                 // The basic edition ships only these three fonts under "/Fonts". Any other pick,
                 // including "Arial", renders as Arial.
                 if (ff == "CCode39_S3") {
-                    fontFamily = "/Fonts/Connect" + ff.Substring(1) + ".ttf#" + ff;
+                    fontFamily = "/Fonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
                 }
                 if (ff == "CCodeIND2of5_S3") {
-                    fontFamily = "/Fonts/Connect" + ff.Substring(1) + ".ttf#" + ff;
+                    fontFamily = "/Fonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
                 }
                 if (ff == "CCodePostnet") {
-                    fontFamily = "/Fonts/Connect" + ff.Substring(1) + ".ttf#" + ff;
+                    fontFamily = "/Fonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
                 }
                 if (ff != "CCode39_S3" && ff != "CCodeIND2of5_S3" && ff != "CCodePostnet") {
                     fontFamily = "Arial";
@@ -980,6 +980,10 @@ namespace Net.PelriNex {
                     FolderPicker folderPicker = new FolderPicker();
                     folderPicker.SuggestedStartLocation = PickerLocationId.DocumentsLibrary;
                     folderPicker.FileTypeFilter.Add(".xml");
+                    // A desktop app's picker and dialog need their owner window's handle, which
+                    // MainWindow leaves in XSingleton.
+                    IntPtr hwnd = WinRT.Interop.WindowNative.GetWindowHandle(XSingleton.Instance.currentWindow);
+                    WinRT.Interop.InitializeWithWindow.Initialize(folderPicker, hwnd);
                     Windows.Storage.StorageFolder folder = await folderPicker.PickSingleFolderAsync();
                     if (folder is not null) {
                         // The picked folder is stored under one fixed token, which replaces any
@@ -993,6 +997,7 @@ namespace Net.PelriNex {
                         if (nRetValue.GetType() == typeof(XSuccess)) {
                             var dialog = new MessageDialog(string.Format("Export completed successfully in {0} folder.", folder.Name), "Success");
                             dialog.Commands.Add(new UICommand("OK"));
+                            WinRT.Interop.InitializeWithWindow.Initialize(dialog, hwnd);
                             await dialog.ShowAsync();
                         }
                     }
