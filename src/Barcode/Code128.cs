@@ -29,7 +29,8 @@ namespace Net.PelriNex.Barcode
         internal const char FNC1 = '\u00F1';
 
         /// <summary>
-        /// Cost that marks a code set that cannot take the next character.
+        /// Cost that marks a code set that cannot take the next character, or that a fixed-set
+        /// symbol never uses.
         /// </summary>
         private const int NONE = 1 << 20;
 

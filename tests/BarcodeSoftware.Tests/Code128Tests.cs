@@ -3,7 +3,8 @@ using Xunit;
 
 namespace BarcodeSoftware.Tests
 {
-    // Expected symbols cross-checked with zint (-b 20, -b 60, -b 16). Glyphs: value 0 is \u00C2,
+    // Expected symbols cross-checked with zint (-b 20, -b 60, -b 16); set A and non-strict GS1,
+    // which zint 2.11 cannot make, by hand. Glyphs: value 0 is \u00C2,
     // 1-94 are value + 32, 95-106 are value + 100 (CODE B \u00C8, SHIFT \u00C6, FNC1 \u00CA,
     // START A/B/C \u00CB/\u00CC/\u00CD, STOP \u00CE).
     public class Code128Tests
