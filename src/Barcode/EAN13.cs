@@ -41,7 +41,7 @@ namespace Net.PelriNex.Barcode
         /// </summary>
         private string mcode(string digits, int extended)
         {
-            string full = digits + UPCEANGlyphs.Check(digits);
+            string full = digits + I2of5.mod10(digits);
             humanText = full;
             string bars = UPCEANGlyphs.Guard
                 + UPCEANGlyphs.Digits(full.Substring(1, 6), UPCEANGlyphs.Parity[full[0] - '0'])
@@ -82,7 +82,7 @@ namespace Net.PelriNex.Barcode
             string body = t.Replace("-", "");
             if (body.Length != need) { return ""; }
             body = body.Substring(0, need - 1);
-            char chk = isbn13 ? UPCEANGlyphs.Check(body) : check11(body);
+            char chk = isbn13 ? I2of5.mod10(body) : check11(body);
             eanText = (issn ? "ISSN " : "ISBN ") + t.Substring(0, last) + chk + t.Substring(last + 1);
             return isbn13 ? body : issn ? "977" + body + "00" : "978" + body;
         }

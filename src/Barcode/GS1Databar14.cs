@@ -64,7 +64,7 @@ namespace Net.PelriNex.Barcode
             {
                 return "";
             }
-            humanText = "(01)" + gtin + checkDigit(gtin);
+            humanText = "(01)" + gtin + I2of5.mod10(gtin);
             long value = long.Parse(gtin);
             long left = value / 4537077, right = value % 4537077;
             int[][] chars =
@@ -167,19 +167,6 @@ namespace Net.PelriNex.Barcode
                 digits = digits.Substring(0, 13);
             }
             return digits.PadLeft(13, '0');
-        }
-
-        /// <summary>
-        /// The GS1 modulo-10 check digit of 13 digits (weights 3, 1, 3, ... from the left).
-        /// </summary>
-        internal static char checkDigit(string digits)
-        {
-            int sum = 0;
-            for (int i = 0; i < 13; i++)
-            {
-                sum += (digits[i] - '0') * (i % 2 == 0 ? 3 : 1);
-            }
-            return (char)('0' + (10 - sum % 10) % 10);
         }
 
         /// <summary>

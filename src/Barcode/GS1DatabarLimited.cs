@@ -67,7 +67,7 @@ namespace Net.PelriNex.Barcode
             {
                 return "";
             }
-            humanText = "(01)" + gtin + GS1Databar14.checkDigit(gtin);
+            humanText = "(01)" + gtin + I2of5.mod10(gtin);
             long value = long.Parse(gtin);
             int[] left = charWidths((int)(value / 2013571)), right = charWidths((int)(value % 2013571));
             int checksum = 0;

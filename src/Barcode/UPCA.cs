@@ -26,7 +26,7 @@ namespace Net.PelriNex.Barcode
         {
             humanText = "";
             if (digits == "") { return ""; }
-            humanText = digits + UPCEANGlyphs.Check(digits);
+            humanText = digits + I2of5.mod10(digits);
             string s = humanText;
             if (extended != 1)
             {

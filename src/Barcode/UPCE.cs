@@ -31,7 +31,7 @@ namespace Net.PelriNex.Barcode
         {
             humanText = "";
             if (s == "" || s[0] > '1') { return ""; }
-            char chk = UPCEANGlyphs.Check(expand(s));
+            char chk = I2of5.mod10(expand(s));
             humanText = s + chk;
             int mask = UPCEANGlyphs.ParityE[chk - '0'];
             string bars = UPCEANGlyphs.Guard + UPCEANGlyphs.Digits(s.Substring(1), s[0] == '0' ? mask : ~mask & 63)

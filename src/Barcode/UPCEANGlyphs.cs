@@ -4,7 +4,7 @@ namespace Net.PelriNex.Barcode
 {
     /// <summary>
     /// What the UPC/EAN encoders (EAN13, EAN8, UPCA, UPCE, EXT2, EXT5) share: the glyphs of the
-    /// UPCEAN fonts, the input filter and length rule, the mod-10 check and the parity patterns.
+    /// UPCEAN fonts, the input filter and length rule and the parity patterns (the mod-10 check is I2of5.mod10).
     /// Glyphs (a 1 is a bar module, a 0 a space module):
     /// <list type="bullet">
     /// <item>Set A (odd parity, L code) digit 0-9: '0'-'9'.</item>
@@ -61,20 +61,6 @@ namespace Net.PelriNex.Barcode
             if (sb.Length == 0) { return ""; }
             string s = sb.ToString();
             return s.Length > count ? s.Substring(0, count) : s.PadLeft(count, '0');
-        }
-
-        /// <summary>
-        /// The GS1 mod-10 check digit of the digits: weight 3 on the rightmost digit, then 1 and 3
-        /// alternating leftwards. For example 590123412345 gives 7.
-        /// </summary>
-        public static char Check(string digits)
-        {
-            int sum = 0;
-            for (int i = 0; i < digits.Length; i++)
-            {
-                sum += (digits[digits.Length - 1 - i] - '0') * (i % 2 == 0 ? 3 : 1);
-            }
-            return (char)('0' + (10 - sum % 10) % 10);
         }
 
         /// <summary>
