@@ -4,7 +4,8 @@ namespace Net.PelriNex.Barcode
 {
     /// <summary>
     /// What the UPC/EAN encoders (EAN13, EAN8, UPCA, UPCE, EXT2, EXT5) share: the glyphs of the
-    /// UPCEAN fonts, the input filter and length rule and the parity patterns (the mod-10 check is I2of5.mod10).
+    /// UPCEAN fonts, the input filter and length rule and the parity patterns. Their mod-10
+    /// check is I2of5.mod10.
     /// Glyphs (a 1 is a bar module, a 0 a space module):
     /// <list type="bullet">
     /// <item>Set A (odd parity, L code) digit 0-9: '0'-'9'.</item>
