@@ -225,7 +225,7 @@ namespace Net.PelriNex.Barcode
         /// field, the general-purpose field, the odd digit, padding and the variable-length
         /// symbol field. Returns null for data beyond 21 data characters. Methods: "1" for (01)
         /// followed by other AIs, "00" for any AIs, and the compressed "0100", "0101",
-        /// "0111xxx" ((01) with (310x)/(320x) and a date), "01100"/"01101" ((392x)/(393x)).
+        /// "0111xxx" ((01) with (310x)/(320x), with or without a date), "01100"/"01101" ((392x)/(393x)).
         /// </summary>
         private string binaryString(string s, int perRow)
         {
@@ -254,6 +254,10 @@ namespace Net.PelriNex.Barcode
                 else if (sixDigits && s.Length == 26 && kind == '2' && ((unit == '2' && num(s, 20, 6) <= 9999) || (unit == '3' && num(s, 20, 6) <= 22767)))
                 {
                     method = 5;
+                }
+                else if (sixDigits && s.Length == 26 && (kind == '1' || kind == '2'))
+                {
+                    method = 56 + kind - '1';
                 }
                 else if (kind == '9' && (s[18] == '2' || s[18] == '3') && unit <= '3' && (s[18] == '2' || (s.Length > 23 && isDigits(s.Substring(20, 3)))))
                 {
@@ -294,7 +298,7 @@ namespace Net.PelriNex.Barcode
             else if (method >= 56)
             {
                 put(bits, (s[19] - '0') * 100000 + num(s, 21, 5), 20);
-                put(bits, num(s, 28, 2) * 384 + (num(s, 30, 2) - 1) * 32 + num(s, 32, 2), 16);
+                put(bits, s.Length == 34 ? num(s, 28, 2) * 384 + (num(s, 30, 2) - 1) * 32 + num(s, 32, 2) : 38400, 16);
                 read = s.Length;
             }
             else if (method == 12 || method == 13)
