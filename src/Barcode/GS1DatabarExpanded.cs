@@ -104,8 +104,9 @@ namespace Net.PelriNex.Barcode
         /// <summary>
         /// Turns "(AI)data(AI)data..." into the AIs and data run together, with FNC1 after each
         /// element string of variable length that is not the last. Returns null when the input
-        /// is not element strings: no parentheses structure, an AI not 2 to 4 digits, empty data
-        /// or a (01) that is not a GTIN-14 with its check digit.
+        /// is not element strings: no parentheses structure, an AI not 2 to 4 digits, empty data,
+        /// data of the wrong length for a predefined-length AI, or a (01) that is not a GTIN-14
+        /// with its check digit (method "1" leaves the check digit out).
         /// </summary>
         private string reduce(string data)
         {
@@ -134,11 +135,12 @@ namespace Net.PelriNex.Barcode
                 {
                     return null;
                 }
-                if (ai == "01" && !isGtin(value))
+                int fixedLength = predefinedLength(ai);
+                if ((fixedLength > 0 && ai.Length + value.Length != fixedLength) || (ai == "01" && !isGtin(value)))
                 {
                     return null;
                 }
-                if (lastAi != null && !predefinedLength(lastAi))
+                if (lastAi != null && predefinedLength(lastAi) == 0)
                 {
                     reduced.Append(FNC1);
                 }
@@ -150,13 +152,13 @@ namespace Net.PelriNex.Barcode
         }
 
         /// <summary>
-        /// True for the AIs with a predefined length (00-04, 11-20, 31-36, 41), which need no
-        /// FNC1 after their data.
+        /// The length, AI included, of the element strings with a predefined length (AIs 00-04,
+        /// 11-20, 31-36, 41), which need no FNC1 after them; 0 for the other AIs.
         /// </summary>
-        private static bool predefinedLength(string ai)
+        private static int predefinedLength(string ai)
         {
             int p = (ai[0] - '0') * 10 + ai[1] - '0';
-            return p <= 4 || (p >= 11 && p <= 20) || (p >= 31 && p <= 36) || p == 41;
+            return p == 0 ? 20 : p <= 3 ? 16 : p == 4 ? 18 : (p >= 11 && p <= 19) ? 8 : p == 20 ? 4 : (p >= 31 && p <= 36) ? 10 : p == 41 ? 16 : 0;
         }
 
         private static bool isDigits(string s)
@@ -230,6 +232,9 @@ namespace Net.PelriNex.Barcode
         private string binaryString(string s, int perRow)
         {
             StringBuilder bits = new StringBuilder("0");
+            // method: 1 for "1", 2 for "00", else the value of the method field itself: 4 "0100",
+            // 5 "0101", 12 "01100", 13 "01101", 56 to 63 "0111000" to "0111111". read is where
+            // the general-purpose field starts, vls where the variable-length symbol field sits.
             int method = 2, read = 0, vls = 3;
             if (s.Length >= 16 && s.StartsWith("01"))
             {

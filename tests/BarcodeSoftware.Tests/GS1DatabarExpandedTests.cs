@@ -56,6 +56,7 @@ namespace BarcodeSoftware.Tests
         [InlineData("(0A)123")]
         [InlineData("(10)")]
         [InlineData("(01)90012345678909")]
+        [InlineData("(01)90012345678908(3103)1750")]
         [InlineData("(10)12345678901234567890123456789012345678901234567890123456789012345678901234")]
         public void MalformedOrTooLongEncodesNothing(string data)
         {
