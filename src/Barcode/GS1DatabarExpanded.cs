@@ -178,16 +178,7 @@ namespace Net.PelriNex.Barcode
         /// </summary>
         private static bool isGtin(string s)
         {
-            if (s.Length != 14 || !isDigits(s))
-            {
-                return false;
-            }
-            int sum = 0;
-            for (int i = 0; i < 13; i++)
-            {
-                sum += (s[i] - '0') * (i % 2 == 0 ? 3 : 1);
-            }
-            return (10 - sum % 10) % 10 == s[13] - '0';
+            return s.Length == 14 && isDigits(s) && I2of5.mod10(s.Substring(0, 13)) == s[13];
         }
 
         /// <summary>
