@@ -108,7 +108,7 @@ namespace Net.PelriNex.Barcode
             top.AddRange(new[] { 1, 1 });
             List<int> bottom = new List<int> { 1, 1 };
             bottom.AddRange(elements.GetRange(23, 23));
-            bool[] topRow = toModules(top, false), bottomRow = toModules(bottom, true);
+            bool[] topRow = GS1DatabarWidths.toModules(top, false), bottomRow = GS1DatabarWidths.toModules(bottom, true);
             StringBuilder sb = new StringBuilder(GS1DatabarWidths.toGlyphs(top, false));
             if (variant == Variant.Stacked)
             {
@@ -121,7 +121,7 @@ namespace Net.PelriNex.Barcode
                     sep[i] = topRow[i] == bottomRow[i] ? !topRow[i] : !sep[i - 1];
                 }
                 sep[1] = sep[2] = sep[3] = false;
-                sb.Append('\n').Append(rowGlyphs(sep));
+                sb.Append('\n').Append(GS1DatabarWidths.rowGlyphs(sep));
             }
             else
             {
@@ -132,9 +132,9 @@ namespace Net.PelriNex.Barcode
                 {
                     middle[i] = true;
                 }
-                sb.Append('\n').Append(rowGlyphs(omniSeparator(topRow, 18, false)));
-                sb.Append('\n').Append(rowGlyphs(middle));
-                sb.Append('\n').Append(rowGlyphs(omniSeparator(bottomRow, 19, rightFinder == 3)));
+                sb.Append('\n').Append(GS1DatabarWidths.rowGlyphs(omniSeparator(topRow, 18, false)));
+                sb.Append('\n').Append(GS1DatabarWidths.rowGlyphs(middle));
+                sb.Append('\n').Append(GS1DatabarWidths.rowGlyphs(omniSeparator(bottomRow, 19, rightFinder == 3)));
             }
             sb.Append('\n').Append(GS1DatabarWidths.toGlyphs(bottom, true));
             return sb.ToString();
@@ -200,41 +200,6 @@ namespace Net.PelriNex.Barcode
         private static int[] finder(int n)
         {
             return finders.Substring(5 * n, 5).Select(c => c - '0').ToArray();
-        }
-
-        /// <summary>
-        /// Expands element widths into modules (true is dark).
-        /// </summary>
-        private static bool[] toModules(List<int> widths, bool firstIsBar)
-        {
-            List<bool> modules = new List<bool>();
-            bool dark = firstIsBar;
-            foreach (int w in widths)
-            {
-                modules.AddRange(Enumerable.Repeat(dark, w));
-                dark = !dark;
-            }
-            return modules.ToArray();
-        }
-
-        /// <summary>
-        /// Writes a row of modules as glyphs, one element per run of one colour.
-        /// </summary>
-        private static string rowGlyphs(bool[] modules)
-        {
-            List<int> runs = new List<int>();
-            for (int i = 0; i < modules.Length; i++)
-            {
-                if (i > 0 && modules[i] == modules[i - 1])
-                {
-                    runs[runs.Count - 1]++;
-                }
-                else
-                {
-                    runs.Add(1);
-                }
-            }
-            return GS1DatabarWidths.toGlyphs(runs, modules[0]);
         }
 
         /// <summary>

@@ -575,7 +575,7 @@ namespace Net.PelriNex.Barcode
                 }
                 elements.Add(1);
                 elements.Add(1);
-                bool[] modules = expand(elements, !(r % 2 == 1 || special));
+                bool[] modules = GS1DatabarWidths.toModules(elements, !(r % 2 == 1 || special));
                 if (r == 1)
                 {
                     width = modules.Length;
@@ -605,43 +605,9 @@ namespace Net.PelriNex.Barcode
                 {
                     glyphs.Append('\n');
                 }
-                glyphs.Append(GS1DatabarWidths.toGlyphs(runs(line), line[0]));
+                glyphs.Append(GS1DatabarWidths.rowGlyphs(line));
             }
             return glyphs.ToString();
-        }
-
-        /// <summary>Element widths to modules (true = bar), the first element a bar if firstIsBar.</summary>
-        private static bool[] expand(List<int> elements, bool firstIsBar)
-        {
-            List<bool> modules = new List<bool>();
-            bool bar = firstIsBar;
-            foreach (int e in elements)
-            {
-                for (int j = 0; j < e; j++)
-                {
-                    modules.Add(bar);
-                }
-                bar = !bar;
-            }
-            return modules.ToArray();
-        }
-
-        /// <summary>Modules back to the widths of their runs.</summary>
-        private static List<int> runs(bool[] modules)
-        {
-            List<int> widths = new List<int>();
-            for (int j = 0; j < modules.Length; j++)
-            {
-                if (j > 0 && modules[j] == modules[j - 1])
-                {
-                    widths[widths.Count - 1]++;
-                }
-                else
-                {
-                    widths.Add(1);
-                }
-            }
-            return widths;
         }
 
         /// <summary>

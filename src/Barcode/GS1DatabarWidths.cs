@@ -114,5 +114,45 @@ namespace Net.PelriNex.Barcode
             }
             return glyphs.ToString();
         }
+
+        /// <summary>
+        /// Expands alternating element widths into modules (true is dark), the first a bar when
+        /// firstIsBar is true.
+        /// </summary>
+        public static bool[] toModules(IEnumerable<int> widths, bool firstIsBar)
+        {
+            List<bool> modules = new List<bool>();
+            bool dark = firstIsBar;
+            foreach (int width in widths)
+            {
+                for (int i = 0; i < width; i++)
+                {
+                    modules.Add(dark);
+                }
+                dark = !dark;
+            }
+            return modules.ToArray();
+        }
+
+        /// <summary>
+        /// Writes a row of modules as glyphs, one element per run of one colour, such as a
+        /// separator row of a stacked symbol.
+        /// </summary>
+        public static string rowGlyphs(bool[] modules)
+        {
+            List<int> runs = new List<int>();
+            for (int i = 0; i < modules.Length; i++)
+            {
+                if (i > 0 && modules[i] == modules[i - 1])
+                {
+                    runs[runs.Count - 1]++;
+                }
+                else
+                {
+                    runs.Add(1);
+                }
+            }
+            return toGlyphs(runs, modules[0]);
+        }
     }
 }
