@@ -219,8 +219,8 @@ namespace Net.PelriNex.Barcode
             StringBuilder sb = new StringBuilder();
             foreach (char ch in data)
             {
-                bool keep = set == CodeSet.A ? ch < 96 : set == CodeSet.B ? ch >= 32 && ch < 128
-                    : set == CodeSet.C ? ch >= '0' && ch <= '9' : ch < 128;
+                bool keep = set == CodeSet.C ? ch >= '0' && ch <= '9'
+                    : set == CodeSet.Auto ? ch < 128 : inSet(ch, (int)set);
                 if (keep) { sb.Append(ch); }
             }
             return sb.ToString();

@@ -6,7 +6,8 @@ namespace Net.PelriNex.Barcode
     /// Builds the font string for EAN-13: normal guard 192, six digits in sets A ('0'-'9') and B
     /// ('A'-'J') as the first digit's parity pattern says (0 AAAAAA, 1 AABABB, 2 AABBAB,
     /// 3 AABBBA, 4 ABAABB, 5 ABBAAB, 6 ABBBAA, 7 ABABAB, 8 ABABBA, 9 ABBABA), centre guard 193,
-    /// five digits and the mod-10 check in set C ('a'-'j'), normal guard 192. The first digit has no bars of its own.
+    /// five digits and the mod-10 check in set C ('a'-'j'), normal guard 192. The first digit has
+    /// no bars of its own.
     /// Extended style (extended 1, the HRBS fonts): the first digit's outside glyph (200-209, see
     /// UPCEANGlyphs) comes before the left guard; the rest is as in the plain style. Input: the
     /// digits are kept, and fitted to 12 (leading zeros when short, cut after 12 when long, so a
@@ -43,9 +44,7 @@ namespace Net.PelriNex.Barcode
         {
             string full = digits + I2of5.mod10(digits);
             humanText = full;
-            string bars = UPCEANGlyphs.Guard
-                + UPCEANGlyphs.Digits(full.Substring(1, 6), UPCEANGlyphs.Parity[full[0] - '0'])
-                + UPCEANGlyphs.Centre + UPCEANGlyphs.Digits(full.Substring(7), -1) + UPCEANGlyphs.Guard;
+            string bars = UPCEANGlyphs.Halves(full.Substring(1, 6), UPCEANGlyphs.Parity[full[0] - '0'], full.Substring(7));
             return extended == 1 ? UPCEANGlyphs.Text(full[0], UPCEANGlyphs.Outside) + bars : bars;
         }
 

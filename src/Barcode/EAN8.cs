@@ -25,8 +25,7 @@ namespace Net.PelriNex.Barcode
             humanText = "";
             if (digits == "") { return ""; }
             humanText = digits + I2of5.mod10(digits);
-            return UPCEANGlyphs.Guard + UPCEANGlyphs.Digits(humanText.Substring(0, 4), 0) + UPCEANGlyphs.Centre
-                + UPCEANGlyphs.Digits(humanText.Substring(4), -1) + UPCEANGlyphs.Guard;
+            return UPCEANGlyphs.Halves(humanText.Substring(0, 4), 0, humanText.Substring(4));
         }
 
         public string getHumanText()

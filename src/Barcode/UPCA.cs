@@ -30,8 +30,7 @@ namespace Net.PelriNex.Barcode
             string s = humanText;
             if (extended != 1)
             {
-                return UPCEANGlyphs.Guard + UPCEANGlyphs.Digits(s.Substring(0, 6), 0) + UPCEANGlyphs.Centre
-                    + UPCEANGlyphs.Digits(s.Substring(6), -1) + UPCEANGlyphs.Guard;
+                return UPCEANGlyphs.Halves(s.Substring(0, 6), 0, s.Substring(6));
             }
             return UPCEANGlyphs.Text(s[0], UPCEANGlyphs.Outside) + UPCEANGlyphs.Guard
                 + UPCEANGlyphs.Text(s[0], UPCEANGlyphs.LongA) + UPCEANGlyphs.Digits(s.Substring(1, 5), 0)

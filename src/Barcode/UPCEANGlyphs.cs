@@ -54,14 +54,8 @@ namespace Net.PelriNex.Barcode
         /// </summary>
         public static string Fit(string data, int count)
         {
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in data)
-            {
-                if (c >= '0' && c <= '9') { sb.Append(c); }
-            }
-            if (sb.Length == 0) { return ""; }
-            string s = sb.ToString();
-            return s.Length > count ? s.Substring(0, count) : s.PadLeft(count, '0');
+            string s = I2of5.filterDigits(data, count);
+            return s == "" ? "" : s.PadLeft(count, '0');
         }
 
         /// <summary>
@@ -79,6 +73,15 @@ namespace Net.PelriNex.Barcode
                 else { sb.Append((char)('0' + d)); }
             }
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// The two-half layout of EAN-13, EAN-8 and UPC-A: normal guard, the left digits in sets A
+        /// and B by mask, centre guard, the right digits in set C, normal guard.
+        /// </summary>
+        public static string Halves(string left, int mask, string right)
+        {
+            return Guard + Digits(left, mask) + Centre + Digits(right, -1) + Guard;
         }
 
         /// <summary>
