@@ -185,13 +185,7 @@ namespace Net.PelriNex.Barcode
             int vEven = outside ? value % tValue[g] : value / tValue[g];
             int[] odd = GS1DatabarWidths.getWidths(vOdd, oddModules[g], 4, oddWidest[g], outside);
             int[] even = GS1DatabarWidths.getWidths(vEven, evenModules[g], 4, evenWidest[g], !outside);
-            int[] widths = new int[8];
-            for (int i = 0; i < 4; i++)
-            {
-                widths[2 * i] = odd[i];
-                widths[2 * i + 1] = even[i];
-            }
-            return widths;
+            return GS1DatabarWidths.interleave(odd, even);
         }
 
         /// <summary>

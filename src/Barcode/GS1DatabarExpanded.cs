@@ -499,13 +499,7 @@ namespace Net.PelriNex.Barcode
             }
             int[] odd = GS1DatabarWidths.getWidths((value - GSUM[g]) / TEVEN[g], MODODD[g], 4, WIDEODD[g], false);
             int[] even = GS1DatabarWidths.getWidths((value - GSUM[g]) % TEVEN[g], MODEVEN[g], 4, WIDEEVEN[g], true);
-            int[] widths = new int[8];
-            for (int j = 0; j < 4; j++)
-            {
-                widths[2 * j] = odd[j];
-                widths[2 * j + 1] = even[j];
-            }
-            return widths;
+            return GS1DatabarWidths.interleave(odd, even);
         }
 
         /// <summary>

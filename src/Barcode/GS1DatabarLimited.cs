@@ -103,13 +103,7 @@ namespace Net.PelriNex.Barcode
             value -= gSum[g];
             int[] odd = GS1DatabarWidths.getWidths(value / tEven[g], oddModules[g], 7, oddWidest[g], true);
             int[] even = GS1DatabarWidths.getWidths(value % tEven[g], evenModules[g], 7, evenWidest[g], false);
-            int[] widths = new int[14];
-            for (int i = 0; i < 7; i++)
-            {
-                widths[2 * i] = odd[i];
-                widths[2 * i + 1] = even[i];
-            }
-            return widths;
+            return GS1DatabarWidths.interleave(odd, even);
         }
     }
 }

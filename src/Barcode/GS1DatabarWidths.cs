@@ -97,6 +97,21 @@ namespace Net.PelriNex.Barcode
         }
 
         /// <summary>
+        /// A data character's element widths from its odd and even subsets: odd first, then
+        /// even, alternating.
+        /// </summary>
+        public static int[] interleave(int[] odd, int[] even)
+        {
+            int[] widths = new int[odd.Length * 2];
+            for (int i = 0; i < odd.Length; i++)
+            {
+                widths[2 * i] = odd[i];
+                widths[2 * i + 1] = even[i];
+            }
+            return widths;
+        }
+
+        /// <summary>
         /// Writes alternating element widths as glyphs, the first a bar when firstIsBar is true.
         /// </summary>
         public static string toGlyphs(IEnumerable<int> widths, bool firstIsBar)
