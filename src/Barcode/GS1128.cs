@@ -92,10 +92,11 @@ namespace Net.PelriNex.Barcode
         }
 
         /// <summary>
-        /// True when the AI is in AITABLE and value matches its format.
+        /// True when the AI is all digits and in AITABLE, and the whole value matches its format.
         /// </summary>
         private static bool isValid(string ai, string value)
         {
+            if (!Regex.IsMatch(ai, @"^[0-9]+\z")) { return false; }
             foreach (string entry in AITABLE)
             {
                 string[] parts = entry.Split(':');
@@ -112,7 +113,7 @@ namespace Net.PelriNex.Barcode
                     (m.Groups[2].Value == "N" ? "[0-9]" : CSET82) + "{"
                     + (m.Groups[3].Success ? (m.Groups[1].Value == "[" ? "0," : "1,") : "")
                     + m.Groups[4].Value + "}");
-                return Regex.IsMatch(value, "^" + rx + "$");
+                return Regex.IsMatch(value, "^" + rx + @"\z");
             }
             return false;
         }

@@ -67,6 +67,8 @@ namespace BarcodeSoftware.Tests
         [InlineData("(14)123456")]
         [InlineData("(10)AB#C")]
         [InlineData("10)123")]
+        [InlineData("(311A)123456")]
+        [InlineData("(17)250101\n")]
         public void GS1StrictRefusesMalformedInput(string data)
         {
             var barcode = Encode(data, BarcodeFonts.BarcodeEnum.UCCEAN);
