@@ -96,7 +96,7 @@ namespace Net.PelriNex.Barcode
         /// </summary>
         private static bool isValid(string ai, string value)
         {
-            if (!Regex.IsMatch(ai, @"^[0-9]+\z")) { return false; }
+            if (!GS1DatabarExpanded.isDigits(ai)) { return false; }
             foreach (string entry in AITABLE)
             {
                 string[] parts = entry.Split(':');

@@ -161,7 +161,7 @@ namespace Net.PelriNex.Barcode
             return p == 0 ? 20 : p <= 3 ? 16 : p == 4 ? 18 : (p >= 11 && p <= 19) ? 8 : p == 20 ? 4 : (p >= 31 && p <= 36) ? 10 : p == 41 ? 16 : 0;
         }
 
-        private static bool isDigits(string s)
+        internal static bool isDigits(string s)
         {
             foreach (char c in s)
             {
