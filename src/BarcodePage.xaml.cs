@@ -497,6 +497,7 @@ namespace Net.PelriNex {
             if (OutputTextBox == null) {
                 return;
             }
+            if (barcode == null || barcode.EncodedData == null) { return; }
             int Size = FontSizeCombo.SelectedIndex + 6;
             fontSize = Size;
             SetupBarcodeDisplay(fontFamily, (float)fontSize);
@@ -849,6 +850,7 @@ namespace Net.PelriNex {
                     fontSize = 12;
                 }
                 barcode.encode();
+                m_Encoded = barcode.EncodedData;
                 HumanReadableTextBox.Text = barcode.HumanText;
                 OutputTextBox.Document.SetText(TextSetOptions.None, barcode.EncodedData);
                 OutputTextBox.Document.Selection.ParagraphFormat.Alignment = ParagraphAlignment.Center;
@@ -992,20 +994,24 @@ namespace Net.PelriNex {
                         var nRetValue = await new Actions.ExportXMLActionAsync() {
                             ExportFolderName = folder
                         }.ExecuteAsync();
-                        // A dialog is shown only when the export returns success. Other results
-                        // end silently.
+                        // A failed export is shown to the user as an error, like an exception.
                         if (nRetValue.GetType() == typeof(XSuccess)) {
                             var dialog = new MessageDialog(string.Format("Export completed successfully in {0} folder.", folder.Name), "Success");
                             dialog.Commands.Add(new UICommand("OK"));
                             WinRT.Interop.InitializeWithWindow.Initialize(dialog, hwnd);
                             await dialog.ShowAsync();
+                        } else {
+                            throw new Exception(string.Format("Export to the {0} folder failed.", folder.Name));
                         }
                     }
-                    // Any exception from encoding, copying or exporting is caught here and not
-                    // shown to the user.
                     folder = null;
                 }
-            } catch (Exception) {
+            } catch (Exception ex) {
+                // Any exception from encoding, copying or exporting is shown to the user.
+                var dialog = new MessageDialog(ex.Message, "Error");
+                dialog.Commands.Add(new UICommand("OK"));
+                WinRT.Interop.InitializeWithWindow.Initialize(dialog, WinRT.Interop.WindowNative.GetWindowHandle(XSingleton.Instance.currentWindow));
+                await dialog.ShowAsync();
             }
         }
         /// <summary>

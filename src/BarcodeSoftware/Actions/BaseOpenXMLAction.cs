@@ -29,18 +29,18 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
         /// </summary>
         /// <param name="subfolder"></param>
         /// <param name="filename"></param>
-        public async void Load(string subfolder, string filename)
+        public async Task Load(string subfolder, string filename)
         {
-            // Load returns before the file is read, so xmlDoc stays unset and doSetup has not run
-            // when it returns.
-            LoadXml(await GetPackagedFile(subfolder, filename));
+            // The returned task ends after xmlDoc is set and doSetup has run, and carries any
+            // exception from a missing file to the caller.
+            await LoadXml(await GetPackagedFile(subfolder, filename));
         }
 
         /// <summary>
         /// LoadXml()
         /// </summary>
         /// <param name="file"></param>
-        private async void LoadXml(StorageFile file)
+        private async Task LoadXml(StorageFile file)
         {
             XmlLoadSettings loadSettings = new XmlLoadSettings();
             // DTD validation is off, so a document not matching its DTD still loads.

@@ -65,8 +65,8 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
         /// </summary>
         async private Task<ValueObject> LoadXml(StorageFile file) {
             XmlLoadSettings xlSettings = new XmlLoadSettings { ValidateOnParse = false };
-            // With indicator 0, meaning an unknown file or a null folder, nothing is parsed and
-            // xmlDoc keeps its previous value before doSetup runs.
+            // With indicator 0, meaning an unknown file or a null folder, the file is parsed on
+            // every call and not cached.
             if (this.fileIndicator == 1) {
                 if (BaseOpenXMLActionAsync.invoicesXmlDoc == null) {
                     BaseOpenXMLActionAsync.invoicesXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
@@ -97,13 +97,14 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
                     BaseOpenXMLActionAsync.estimateXmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
                 }
                 this.xmlDoc = BaseOpenXMLActionAsync.estimateXmlDoc;
+            } else {
+                this.xmlDoc = await XmlDocument.LoadFromFileAsync(file, xlSettings);
             }
             return this.doSetup();
         }
 
         /// <summary>
-        /// A null folder name reads straight from the local folder and leaves fileIndicator
-        /// unchanged.
+        /// A null folder name reads straight from the local folder and sets fileIndicator to 0.
         /// </summary>
         async protected Task<StorageFile> GetPackagedFile(string folderName, string fileName) {
             if(folderName != null) { 
@@ -150,12 +151,14 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
                     }
                     return estimateFile;
                 } else {
-                    // Other names are fetched on every call without caching, and fileIndicator
-                    // keeps its earlier value.
+                    // Other names are fetched on every call without caching.
+                    this.fileIndicator = 0;
                     return await assetFolder.GetFileAsync(fileName);
                 }
-            } else
+            } else {
+                this.fileIndicator = 0;
                 return await installFolder.GetFileAsync(fileName);
+            }
         }
     }
 }
