@@ -104,9 +104,11 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
         }
 
         /// <summary>
-        /// A null folder name reads straight from the local folder and sets fileIndicator to 0.
+        /// fileIndicator starts at 0 and stays 0 for a null folder name, which reads straight from
+        /// the local folder, and for a name outside the six.
         /// </summary>
         async protected Task<StorageFile> GetPackagedFile(string folderName, string fileName) {
+            this.fileIndicator = 0;
             if(folderName != null) { 
                 if(assetFolder == null) {
                     // folderName is actually subfolderName in this case
@@ -152,13 +154,10 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
                     return estimateFile;
                 } else {
                     // Other names are fetched on every call without caching.
-                    this.fileIndicator = 0;
                     return await assetFolder.GetFileAsync(fileName);
                 }
-            } else {
-                this.fileIndicator = 0;
+            } else
                 return await installFolder.GetFileAsync(fileName);
-            }
         }
     }
 }
