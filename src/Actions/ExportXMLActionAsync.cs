@@ -110,7 +110,7 @@ public class ExportXMLActionAsync : BaseActionAsync
         StorageFolder data_folder_ = await ExportFolderName.CreateFolderAsync("WOFF", CreationCollisionOption.OpenIfExists);
         StorageFolder data_folder1_ = await data_folder_.CreateFolderAsync("WOFF", CreationCollisionOption.OpenIfExists);
         StorageFolder data_folder2_ = await data_folder_.CreateFolderAsync("WOFF2", CreationCollisionOption.OpenIfExists);
-        // WebSample sits under WOFF2, matching the installed layout read in step 123.
+        // WebSample sits under WOFF2, matching the installed layout read below.
         StorageFolder data_folder3_ = await data_folder2_.CreateFolderAsync("WebSample", CreationCollisionOption.OpenIfExists);
         StorageFolder data_folder3_js = await data_folder3_.CreateFolderAsync("js", CreationCollisionOption.OpenIfExists);
         StorageFolder data_folder3_font = await data_folder3_.CreateFolderAsync("fonts", CreationCollisionOption.OpenIfExists);
