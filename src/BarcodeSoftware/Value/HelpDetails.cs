@@ -28,14 +28,14 @@ namespace Net.PelriNex.BarcodeSoftware.Value
         public string Name { get { return _Name; } set { _Name = value; RaisePropertyChanged("Name"); } }
 
         /// <summary>
-        /// Backs Description, and its setter notifies under "Description", not the field name.
+        /// Internal storage of the topic description
         /// </summary>
-        private string _Address1;
+        private string _Description;
 
         /// <summary>
         /// Topic description
         /// </summary>
-        public string Description { get { return _Address1; } set { _Address1 = value; RaisePropertyChanged("Description"); } }
+        public string Description { get { return _Description; } set { _Description = value; RaisePropertyChanged("Description"); } }
 
         private string _Tick;
 
