@@ -33,7 +33,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
         {
             // The returned task ends after xmlDoc is set and doSetup has run, and carries any
             // exception from a missing file to the caller.
-            await LoadXml(await GetPackagedFile(subfolder, filename));
+            await LoadXml(await GetLocalFile(subfolder, filename));
         }
 
         /// <summary>
@@ -52,12 +52,12 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
         }
 
         /// <summary>
-        /// GetPackagedFile()
+        /// GetLocalFile()
         /// </summary>
         /// <param name="folderName"></param>
         /// <param name="fileName"></param>
         /// <returns></returns>
-        protected async Task<StorageFile> GetPackagedFile(string folderName, string fileName)
+        protected async Task<StorageFile> GetLocalFile(string folderName, string fileName)
         {
             // Files are read from the app's local data folder.
             StorageFolder folder = ApplicationData.Current.LocalFolder;

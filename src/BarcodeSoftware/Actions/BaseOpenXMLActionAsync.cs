@@ -17,10 +17,9 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
 
         protected XmlDocument xmlDoc;
         /// <summary>
-        /// Named installFolder, but this is the local app data folder, not the package install
-        /// folder.
+        /// The local app data folder, where the data files are read from.
         /// </summary>
-        public static StorageFolder installFolder = ApplicationData.Current.LocalFolder;
+        public static StorageFolder localFolder = ApplicationData.Current.LocalFolder;
         /// <summary>
         /// Resolved from the first non-null folder name and then kept, so a later call that passes
         /// a different folder name still searches this first folder.
@@ -40,7 +39,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
         public static XmlDocument estimateXmlDoc;
 
         /// <summary>
-        /// Set by GetPackagedFile and read by LoadXml: 1 invoices, 2 companies, 3 customers, 4
+        /// Set by GetLocalFile and read by LoadXml: 1 invoices, 2 companies, 3 customers, 4
         /// inventories, 5 quotes, 6 estimates, 0 for any other file.
         /// </summary>
         private int fileIndicator;
@@ -56,7 +55,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
         /// The file lookup must run before LoadXml, because the lookup is what sets fileIndicator.
         /// </summary>
         public async Task<ValueObject> Load(string subfolder, string filename) {
-            return await LoadXml(await GetPackagedFile(subfolder, filename));
+            return await LoadXml(await GetLocalFile(subfolder, filename));
         }
 
         /// <summary>
@@ -107,12 +106,12 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
         /// fileIndicator starts at 0 and stays 0 for a null folder name, which reads straight from
         /// the local folder, and for a name outside the six.
         /// </summary>
-        async protected Task<StorageFile> GetPackagedFile(string folderName, string fileName) {
+        async protected Task<StorageFile> GetLocalFile(string folderName, string fileName) {
             this.fileIndicator = 0;
             if(folderName != null) { 
                 if(assetFolder == null) {
                     // folderName is actually subfolderName in this case
-                    assetFolder = await installFolder.GetFolderAsync(folderName);
+                    assetFolder = await localFolder.GetFolderAsync(folderName);
                 }
                 // Names are matched exactly, case included, so "Invoices.xml" falls through to the
                 // uncached branch.
@@ -157,7 +156,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
                     return await assetFolder.GetFileAsync(fileName);
                 }
             } else
-                return await installFolder.GetFileAsync(fileName);
+                return await localFolder.GetFileAsync(fileName);
         }
     }
 }

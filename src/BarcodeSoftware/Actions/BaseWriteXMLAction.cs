@@ -18,7 +18,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions {
 
         public BaseWriteXMLAction() : base() { }
 
-        async protected Task<StorageFile> GetPackagedFile(string folderName, string fileName) {
+        async protected Task<StorageFile> GetLocalFile(string folderName, string fileName) {
             StorageFolder localFolder = ApplicationData.Current.LocalFolder;
             if(folderName != null) {
                 // Throws through the awaited call if either the folder or the file does not exist.

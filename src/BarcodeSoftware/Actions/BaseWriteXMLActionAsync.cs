@@ -24,7 +24,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
     public abstract class BaseWriteXMLActionAsync : BaseActionAsync
     {
         /// <summary>
-        /// Set by GetPackagedFile to say which file was resolved: 1 invoices, 2 companies, 3
+        /// Set by GetLocalFile to say which file was resolved: 1 invoices, 2 companies, 3
         /// customers, 4 inventories, 5 quotes, 6 estimates. It stays 0 until a known name is
         /// resolved and keeps its last value for any other name.
         /// </summary>
@@ -39,11 +39,11 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
         /// With a null folderName the file comes straight from the local folder and xmlDoc is left
         /// unchanged.
         /// </summary>
-        protected async Task<StorageFile> GetPackagedFile(string folderName, string fileName)
+        protected async Task<StorageFile> GetLocalFile(string folderName, string fileName)
         {
-            if (BaseOpenXMLActionAsync.installFolder == null)
+            if (BaseOpenXMLActionAsync.localFolder == null)
             {
-                BaseOpenXMLActionAsync.installFolder = ApplicationData.Current.LocalFolder;
+                BaseOpenXMLActionAsync.localFolder = ApplicationData.Current.LocalFolder;
             }
             if (folderName != null)
             {
@@ -51,12 +51,12 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
                 // still reads from the first folder found.
                 if (BaseOpenXMLActionAsync.assetFolder == null)
                 {
-                    BaseOpenXMLActionAsync.assetFolder = await BaseOpenXMLActionAsync.installFolder.GetFolderAsync(folderName);
+                    BaseOpenXMLActionAsync.assetFolder = await BaseOpenXMLActionAsync.localFolder.GetFolderAsync(folderName);
                 }
             }
             else
             {
-                return await BaseOpenXMLActionAsync.installFolder.GetFileAsync(fileName);
+                return await BaseOpenXMLActionAsync.localFolder.GetFileAsync(fileName);
             }
             XmlLoadSettings settings = new XmlLoadSettings();
             // Documents are parsed without validation against any DTD they declare.
