@@ -73,7 +73,7 @@ public class ExportXMLActionAsync : BaseActionAsync
         }
         // The spreadsheet is copied only after every font, so a missing font file fails the export
         // before the spreadsheet is written.
-        StorageFile file4 = await (await GetPackagedFile("Assets", "Barcode.xlsm")).CopyAsync(spreadsheet_folder, "Barcode.xlsm", NameCollisionOption.ReplaceExisting);
+        await (await GetPackagedFile("Assets", "Barcode.xlsm")).CopyAsync(spreadsheet_folder, "Barcode.xlsm", NameCollisionOption.ReplaceExisting);
         return new XSuccess();
       }
       // An ExportType matching none of the four branches copies nothing, and the method still
@@ -228,10 +228,10 @@ public class ExportXMLActionAsync : BaseActionAsync
 
       // Each named file must exist in the package's Fonts folder. If one is missing, the export
       // stops, and any earlier copies remain.
-      StorageFile file1 = await (await GetPackagedFile("Fonts", "PelriNex39_S3.ttf")).CopyAsync(font_folder, "PelriNex39_S3.ttf", NameCollisionOption.ReplaceExisting);
-      StorageFile file2 = await (await GetPackagedFile("Fonts", "PelriNexIND2of5_S3.ttf")).CopyAsync(font_folder, "PelriNexIND2of5_S3.ttf", NameCollisionOption.ReplaceExisting);
-      StorageFile file3 = await (await GetPackagedFile("Fonts", "PelriNexPostnet.ttf")).CopyAsync(font_folder, "PelriNexPostnet.ttf", NameCollisionOption.ReplaceExisting);
-      StorageFile file4 = await (await GetPackagedFile("Assets", "Barcode.xlsm")).CopyAsync(spreadsheet_folder, "Barcode.xlsm", NameCollisionOption.ReplaceExisting);
+      await (await GetPackagedFile("Fonts", "PelriNex39_S3.ttf")).CopyAsync(font_folder, "PelriNex39_S3.ttf", NameCollisionOption.ReplaceExisting);
+      await (await GetPackagedFile("Fonts", "PelriNexIND2of5_S3.ttf")).CopyAsync(font_folder, "PelriNexIND2of5_S3.ttf", NameCollisionOption.ReplaceExisting);
+      await (await GetPackagedFile("Fonts", "PelriNexPostnet.ttf")).CopyAsync(font_folder, "PelriNexPostnet.ttf", NameCollisionOption.ReplaceExisting);
+      await (await GetPackagedFile("Assets", "Barcode.xlsm")).CopyAsync(spreadsheet_folder, "Barcode.xlsm", NameCollisionOption.ReplaceExisting);
     }
     catch (Exception exp)
     {

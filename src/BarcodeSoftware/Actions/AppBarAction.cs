@@ -24,8 +24,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
             Button bt = (Button)originalsender;
 
             // Every run reports success whatever the sender was.
-            XSuccess result = new XSuccess();
-            return result;
+            return new XSuccess();
         }
     }
 }

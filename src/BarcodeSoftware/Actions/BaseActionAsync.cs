@@ -22,8 +22,7 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
         {
             // The subclass result is handed back unchanged, and exceptions reach the awaiting
             // caller.
-            ValueObject result = await doExecute();
-            return result;
+            return await doExecute();
         }
     }
 }

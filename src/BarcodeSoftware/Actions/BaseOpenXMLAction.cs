@@ -67,13 +67,11 @@ namespace Net.PelriNex.BarcodeSoftware.Actions
             if (folderName != null)
             {
                 StorageFolder appFolder = await folder.GetFolderAsync(folderName);
-                StorageFile file = await appFolder.GetFileAsync(fileName);
-                return file;
+                return await appFolder.GetFileAsync(fileName);
             }
             else
             {
-                StorageFile file = await folder.GetFileAsync(fileName);
-                return file;
+                return await folder.GetFileAsync(fileName);
             }
         }
     }
