@@ -34,7 +34,7 @@ namespace Net.PelriNex.Barcode
         {
             string strChk = "";
             string strBAR = "";
-            string strCARG = "";
+            string strChkCaption = "";
             // Characters above 127 are dropped here, so every later translate call gets a code
             // that has a case. Empty input yields only the start and stop glyphs, with "**" as the
             // caption, plus any check characters.
@@ -53,18 +53,18 @@ namespace Net.PelriNex.Barcode
                 strChk = generateCheckDigit(strData);
 
                 // Translate Check Digits (exception)
-                if ((int)strChk[0] == 193) { strCARG += "($)"; }
-                else if ((int)strChk[0] == 194) { strCARG += "(%)"; }
-                else if (((int)strChk[0] == 195)) { strCARG += "(/)"; }
-                else if (((int)strChk[0] == 196)) { strCARG += "(+)"; }
-                else { strCARG += strChk[0].ToString(); }
+                if (strChk[0] == 193) { strChkCaption += "($)"; }
+                else if (strChk[0] == 194) { strChkCaption += "(%)"; }
+                else if (strChk[0] == 195) { strChkCaption += "(/)"; }
+                else if (strChk[0] == 196) { strChkCaption += "(+)"; }
+                else { strChkCaption += strChk[0].ToString(); }
                 // Same caption mapping for the second check character. Glyphs 193–196 are the four
                 // shift symbols, which the caption shows in parentheses, e.g. 194 becomes "(%)".
-                if ((int)strChk[1] == 193) { strCARG += "($)"; }
-                else if ((int)strChk[1] == 194) { strCARG += "(%)"; }
-                else if (((int)strChk[1] == 195)) { strCARG += "(/)"; }
-                else if (((int)strChk[1] == 196)) { strCARG += "(+)"; }
-                else { strCARG += strChk[1].ToString(); }
+                if (strChk[1] == 193) { strChkCaption += "($)"; }
+                else if (strChk[1] == 194) { strChkCaption += "(%)"; }
+                else if (strChk[1] == 195) { strChkCaption += "(/)"; }
+                else if (strChk[1] == 196) { strChkCaption += "(+)"; }
+                else { strChkCaption += strChk[1].ToString(); }
             }
             else
             {
@@ -73,12 +73,9 @@ namespace Net.PelriNex.Barcode
                 // no checksum
             }
 
-            int iLen = 0;
-            iLen = strData.Length;
-
-            for (int i = 0; i < iLen; i++)
+            for (int i = 0; i < strData.Length; i++)
             {
-                int thisChar = (int)strData[i];
+                int thisChar = strData[i];
                 // Each source character becomes one glyph or a shift glyph plus a letter. For
                 // example, 'a' (97) becomes 196 followed by "A".
                 strBAR = strBAR.Insert(strBAR.Length, translate(thisChar));
@@ -89,7 +86,7 @@ namespace Net.PelriNex.Barcode
             strBAR = Char.ConvertFromUtf32(197) + strBAR + strChk + Char.ConvertFromUtf32(198);
             // The caption shows the filtered, trimmed data, not the raw input, with the check
             // characters in readable form between asterisks.
-            humanText = "*" + strData + strCARG + "*";
+            humanText = "*" + strData + strChkCaption + "*";
 
             return strBAR;
         }
@@ -156,28 +153,27 @@ namespace Net.PelriNex.Barcode
 
             // Scanning from the last character lets the rightmost symbol take weight 1, as the
             // weighting requires.
-            position = data.Length - 1;
-            for (; position >= 0; position += -1)
+            for (position = data.Length - 1; position >= 0; position--)
             {
                 // A shifted character counts as two symbols. Its letter, charset[1], is further
                 // right in the bar, so it is weighted before the shift glyph.
                 charset = translate(data[position]);
                 if (charset.Length == 2)
                 {
-                    strVal = getCode93Value((int)charset[1]);
+                    strVal = getCode93Value(charset[1]);
                     // Weights cycle 1..20. After 20 the next weight resets to 1, so the 21st
                     // symbol from the right weighs 1 again.
                     weight = (weight <= 20) ? weight : 1;
                     checksum += weight * strVal;
                     ++weight;
-                    strVal = getCode93Value((int)charset[0]);
+                    strVal = getCode93Value(charset[0]);
                     weight = (weight <= 20) ? weight : 1;
                     checksum += weight * strVal;
                     ++weight;
                 }
                 else if (charset.Length == 1)
                 {
-                    strVal = getCode93Value((int)charset[0]);
+                    strVal = getCode93Value(charset[0]);
                     weight = (weight <= 20) ? weight : 1;
                     checksum += weight * strVal;
                     ++weight;
@@ -199,25 +195,24 @@ namespace Net.PelriNex.Barcode
 
             // checksum becomes c, the first check value, which the second sum then includes.
             checksum %= 47;
-            position = data.Length - 1;
-            for (; position >= 0; position += -1)
+            for (position = data.Length - 1; position >= 0; position--)
             {
                 charset = translate(data[position]);
                 if (charset.Length == 2)
                 {
-                    strVal = getCode93Value((int)charset[1]);
+                    strVal = getCode93Value(charset[1]);
                     // The second pass cycles weights 1..15 instead of 1..20.
                     weight = (weight <= 15) ? weight : 1;
                     checksum += weight * strVal;
                     ++weight;
-                    strVal = getCode93Value((int)charset[0]);
+                    strVal = getCode93Value(charset[0]);
                     weight = (weight <= 15) ? weight : 1;
                     checksum += weight * strVal;
                     ++weight;
                 }
                 else if (charset.Length == 1)
                 {
-                    strVal = getCode93Value((int)charset[0]);
+                    strVal = getCode93Value(charset[0]);
                     weight = (weight <= 15) ? weight : 1;
                     checksum += weight * strVal;
                     ++weight;
@@ -862,7 +857,7 @@ namespace Net.PelriNex.Barcode
             for (int i = 0; i < strlen; i++)
             {
                 char thisChar = data[i];
-                if ((int)thisChar >= 0 && (int)thisChar <= 127)
+                if (thisChar >= 0 && thisChar <= 127)
                 {
                     strTemp = strTemp.Insert(strTemp.Length, thisChar.ToString());
                 }
