@@ -47,12 +47,11 @@ namespace Net.PelriNex.Barcode
         }
 
         /// <summary>
-        /// Returns the index in CODECODABARMAP, or -1 when the character is not supported. The loop
-        /// bound 20 must match the map length.
+        /// Returns the index in CODECODABARMAP, or -1 when the character is not supported.
         /// </summary>
         private int getCodeCodabarValue(char inputchar)
         {
-            for (int i = 0; i < 20; i++)
+            for (int i = 0; i < CODECODABARMAP.Length; i++)
             {
                 if (CODECODABARMAP[i] == inputchar)
                     return i;
