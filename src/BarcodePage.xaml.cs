@@ -315,21 +315,19 @@ namespace Net.PelriNex {
             if (barcode == null || barcode.EncodedData == null) { return; }
             string ff = OutputFontName.SelectedItem.ToString();
             if (XSingleton.Instance.Edition == "Professional") {
-                // This is the inverse of the size mapping: index 0 is size 6, so index 18 is size
-                // 24.
-                double Size = FontSizeCombo.SelectedIndex + 6;
                 // The leading "CCode" is replaced by "PelriNex", so "CCode128_S3" gives
                 // "/FullFonts/PelriNex" + "128_S3" + ".ttf#CCode128_S3". The file name is built
                 // from the list entry, while the face name after '#' is the entry itself.
                 fontFamily = "/FullFonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
-                SetupBarcodeDisplay(fontFamily, (float)Size);
+                // This is the inverse of the size mapping: index 0 is size 6, so index 18 is size
+                // 24.
+                SetupBarcodeDisplay(fontFamily, FontSizeCombo.SelectedIndex + 6);
             } else if (XSingleton.Instance.Edition == "Trial") {
-                double Size = FontSizeCombo.SelectedIndex + 6;
                 // Trial paths take the same shape; the Trial list entries already end in "_Trial".
                 // For example, "CCode39_S3_Trial" gives
                 // "/TrialFonts/PelriNex39_S3_Trial.ttf#CCode39_S3_Trial".
                 fontFamily = "/TrialFonts/PelriNex" + ff.Substring(5) + ".ttf#" + ff;
-                SetupBarcodeDisplay(fontFamily, (float)Size);
+                SetupBarcodeDisplay(fontFamily, FontSizeCombo.SelectedIndex + 6);
             } else {
                 // The basic edition ships only these three fonts under "/Fonts". Any other pick,
                 // including "Arial", renders as Arial.
@@ -346,7 +344,6 @@ namespace Net.PelriNex {
                     fontFamily = "Arial";
                 }
 
-                int Size = FontSizeCombo.SelectedIndex;
                 OutputTextBox.Document.SetText(TextSetOptions.None, barcode.EncodedData);
                 OutputTextBox.Document.Selection.ParagraphFormat.Alignment = ParagraphAlignment.Center;
                 OutputTextBox.FontFamily = new FontFamily(fontFamily);
@@ -359,7 +356,7 @@ namespace Net.PelriNex {
             if (CheckToggle == null) {
                 return;
             }
-            string Symb = ((sender as ComboBox).SelectedItem).ToString();
+            string Symb = (sender as ComboBox).SelectedItem.ToString();
             if (XSingleton.Instance.Edition == "Professional" || XSingleton.Instance.Edition == "Trial") {
                 EANGrid.Visibility = Visibility.Collapsed;
                 BearerGrid.Visibility = Visibility.Collapsed;
@@ -498,8 +495,7 @@ namespace Net.PelriNex {
                 return;
             }
             if (barcode == null || barcode.EncodedData == null) { return; }
-            int Size = FontSizeCombo.SelectedIndex + 6;
-            fontSize = Size;
+            fontSize = FontSizeCombo.SelectedIndex + 6;
             SetupBarcodeDisplay(fontFamily, (float)fontSize);
         }
 
@@ -544,7 +540,7 @@ namespace Net.PelriNex {
                 // below lowers this to 9 and Stacked Omni raises it to 48.
                 fontSize = 24;
                 extfontSize = 24;
-                string Symb = ((Symbology.SelectedItem).ToString());
+                string Symb = Symbology.SelectedItem.ToString();
                 if (Symb == "Codabar") {
                     barcode.BarcodeType = BarcodeFonts.BarcodeEnum.CodeCodabar;
                     fontFamily = "/FullFonts/PelriNexCodabar_S3.ttf#CCodeCodabar_S3";
